@@ -1,0 +1,6 @@
+namespace brilenix.xmpp {
+  
+  public sealed class BackgroundPayload : BaseOnlyPayload<BackgroundPayload> {
+  }
+  
+}

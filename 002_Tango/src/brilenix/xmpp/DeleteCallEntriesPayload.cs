@@ -1,0 +1,6 @@
+namespace brilenix.xmpp {
+  
+  public sealed class DeleteCallEntriesPayload : BaseOnlyPayload<DeleteCallEntriesPayload> {
+  }
+  
+}

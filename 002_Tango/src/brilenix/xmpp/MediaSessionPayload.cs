@@ -1,0 +1,6 @@
+namespace brilenix.xmpp {
+  
+  public sealed class MediaSessionPayload : BaseOnlyPayload<MediaSessionPayload> {
+  }
+  
+}

@@ -1,0 +1,10 @@
+namespace brilenix.xmpp {
+  
+  public enum PhoneType {
+    GENERIC = 0,
+    HOME = 1,
+    MOBILE = 2,
+    WORK = 3,
+  }
+  
+}

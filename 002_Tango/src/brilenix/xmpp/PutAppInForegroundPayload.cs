@@ -1,0 +1,6 @@
+namespace brilenix.xmpp {
+  
+  public sealed class PutAppInForegroundPayload : BaseOnlyPayload<PutAppInForegroundPayload> {
+  }
+  
+}

@@ -1,0 +1,6 @@
+namespace brilenix.xmpp {
+  
+  public sealed class TangoDeviceTokenPayload : BaseOnlyPayload<TangoDeviceTokenPayload> {
+  }
+  
+}
