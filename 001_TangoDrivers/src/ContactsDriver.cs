@@ -408,13 +408,14 @@ namespace Tango.Drivers
 
             ExtendedImage image = new ExtendedImage();
             IImageEncoder encoder = new PngEncoder();
-            // The new PNG stream is not rewound before LoadBitmap.
+            // The new PNG stream is rewound before LoadBitmap.
             MemoryStream newStream = new MemoryStream();
             try
             {
                 decoder.Decode(image, rawStream);
                 rawStream.Position = 0;
                 encoder.Encode(image, newStream);
+                newStream.Position = 0;
             }
             catch (Exception)
             {
