@@ -43,15 +43,30 @@ namespace Google.ProtocolBuffers
         }
 
         /// <summary>
-        /// Writes a nested message as a length-delimited field.
+        /// Writes a nested message as a length-delimited field; nothing when it is null (unset).
         /// </summary>
         protected static void WriteMessage<TOther, TOtherBuilder>(CodedOutputStream output, int fieldNumber,
             GeneratedMessageLite<TOther, TOtherBuilder> message)
             where TOther : GeneratedMessageLite<TOther, TOtherBuilder>
             where TOtherBuilder : GeneratedBuilderLite<TOther, TOtherBuilder>
         {
-            output.WriteTag(fieldNumber, WireFormat.WireType.LengthDelimited);
-            output.WriteBytes(Google.Protobuf.ByteString.CopyFrom(message.ToByteString()._bytes));
+            if (message != null)
+            {
+                output.WriteTag(fieldNumber, WireFormat.WireType.LengthDelimited);
+                output.WriteBytes(Google.Protobuf.ByteString.CopyFrom(message.ToByteString()._bytes));
+            }
+        }
+
+        /// <summary>
+        /// Writes a string field; nothing when it is null (unset).
+        /// </summary>
+        protected static void WriteString(CodedOutputStream output, int fieldNumber, string value)
+        {
+            if (value != null)
+            {
+                output.WriteTag(fieldNumber, WireFormat.WireType.LengthDelimited);
+                output.WriteString(value);
+            }
         }
     }
 

@@ -15,9 +15,7 @@ namespace brilenix.xmpp {
     }
     
     public override void WriteTo(gp::CodedOutputStream output) {
-      if (base_ != null) {
-        WriteMessage(output, 1, base_);
-      }
+      WriteMessage(output, 1, base_);
     }
     
     public sealed class Builder : pb::GeneratedBuilderLite<TMessage, Builder> {

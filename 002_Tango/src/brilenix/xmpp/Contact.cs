@@ -35,21 +35,12 @@ namespace brilenix.xmpp {
     public override void WriteTo(gp::CodedOutputStream output) {
       WriteString(output, 1, firstname_);
       WriteString(output, 2, lastname_);
-      if (phoneNumber_ != null) {
-        WriteMessage(output, 3, phoneNumber_);
-      }
+      WriteMessage(output, 3, phoneNumber_);
       WriteString(output, 4, email_);
       WriteString(output, 5, accountid_);
       if (deviceContactId_.HasValue) {
         output.WriteTag(6, gp::WireFormat.WireType.Varint);
         output.WriteInt32(deviceContactId_.Value);
-      }
-    }
-    
-    private static void WriteString(gp::CodedOutputStream output, int fieldNumber, string value) {
-      if (value != null) {
-        output.WriteTag(fieldNumber, gp::WireFormat.WireType.LengthDelimited);
-        output.WriteString(value);
       }
     }
     

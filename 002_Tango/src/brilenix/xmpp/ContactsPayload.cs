@@ -16,9 +16,7 @@ namespace brilenix.xmpp {
     }
     
     public override void WriteTo(gp::CodedOutputStream output) {
-      if (base_ != null) {
-        WriteMessage(output, 1, base_);
-      }
+      WriteMessage(output, 1, base_);
       foreach (Contact contact in contacts_) {
         WriteMessage(output, 2, contact);
       }

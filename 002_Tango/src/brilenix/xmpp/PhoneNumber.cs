@@ -15,10 +15,7 @@ namespace brilenix.xmpp {
     }
     
     public override void WriteTo(gp::CodedOutputStream output) {
-      if (subscriberNumber_ != null) {
-        output.WriteTag(1, gp::WireFormat.WireType.LengthDelimited);
-        output.WriteString(subscriberNumber_);
-      }
+      WriteString(output, 1, subscriberNumber_);
       if (type_.HasValue) {
         output.WriteTag(2, gp::WireFormat.WireType.Varint);
         output.WriteEnum((int)type_.Value);
