@@ -73,9 +73,14 @@ namespace Tango.Example
             Console.WriteLine("get_locale: " + Text(devInfo.get_locale));
             Console.WriteLine("get_publish_id: " + Text(devInfo.get_publish_id));
 
+            // The app's side of the UI: the search waits until its first page shows.
+            UIManager ui = new UIManager();
+            drivers.UIManager = ui;
             Program engine = new Program();
             drivers.ContactsDriver.ContactsDriverConnector = engine;
             ((IContactsDriver)drivers.ContactsDriver).GetAllContacts();
+            Console.WriteLine("GetAllContacts: the search waits for the UI to start");
+            ui.NotifyUIStarted(false);
             engine._contactsReceived.Wait();
 
             ManualResetEventSlim photoReceived = new ManualResetEventSlim();

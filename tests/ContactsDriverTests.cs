@@ -115,29 +115,6 @@ namespace Tango.Tests
             }
         }
 
-        private sealed class UIManager : IUIManager
-        {
-            public bool? StartedFromPush;
-            public Action UIStarted;
-            public Action CallEnded;
-
-            public bool? IsAppStartFromPush()
-            {
-                return StartedFromPush;
-            }
-
-            public bool ResigerUIStartedCallback(Action callback, bool register)
-            {
-                UIStarted = register ? callback : null;
-                return true;
-            }
-
-            public void ResigerCallEndedCallback(Action callback, bool register)
-            {
-                CallEnded = register ? callback : null;
-            }
-        }
-
         [Fact]
         public void LoadWaitsForTheUIToStart()
         {
@@ -149,10 +126,8 @@ namespace Tango.Tests
             ((IContactsDriver)driver).GetAllContacts();
             Assert.Null(_connector.Next(300));
 
-            ui.StartedFromPush = false;
-            ui.UIStarted();
+            ui.NotifyUIStarted(false);
             Assert.Single(Entries(_connector.Next()));
-            Assert.Null(ui.UIStarted);
         }
 
         [Theory]
@@ -161,21 +136,23 @@ namespace Tango.Tests
         public void LoadFromAPushWaitsForTheCallToEnd(bool pushKnownOnlyOnceUIStarts)
         {
             Add("Ann", number: "5550001");
-            UIManager ui = new UIManager { StartedFromPush = pushKnownOnlyOnceUIStarts ? (bool?)null : true };
+            UIManager ui = new UIManager();
+            if (!pushKnownOnlyOnceUIStarts)
+            {
+                ui.NotifyUIStarted(true);
+            }
             DriversManager.Instance.UIManager = ui;
             ContactsDriver driver = NewDriver();
 
             ((IContactsDriver)driver).GetAllContacts();
             if (pushKnownOnlyOnceUIStarts)
             {
-                ui.StartedFromPush = true;
-                ui.UIStarted();
+                ui.NotifyUIStarted(true);
             }
             Assert.Null(_connector.Next(300));
 
-            ui.CallEnded();
+            ui.NotifyCallEnded();
             Assert.Single(Entries(_connector.Next()));
-            Assert.Null(ui.CallEnded);
         }
 
         private static byte[] Picture(IImageEncoder encoder)

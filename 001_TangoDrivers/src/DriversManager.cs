@@ -36,7 +36,7 @@ namespace Tango.Drivers
         /// <summary>
         /// Null until the UI sets it, and so in a process without UI.
         /// </summary>
-        public IUIManager UIManager
+        public UIManager UIManager
         {
             get;
             set;
