@@ -20,17 +20,11 @@ namespace Tango.Drivers
         /// </summary>
         public void NotifyUIStarted(bool isAppStartFromPush)
         {
-            Action[] callbacks;
             lock (_lock)
             {
                 _isAppStartFromPush = isAppStartFromPush;
-                callbacks = _uiStartedCallbacks.ToArray();
             }
-            // The callbacks unregister themselves while they run, so they run from a copy.
-            foreach (Action callback in callbacks)
-            {
-                callback();
-            }
+            Run(_uiStartedCallbacks);
         }
 
         /// <summary>
@@ -38,12 +32,20 @@ namespace Tango.Drivers
         /// </summary>
         public void NotifyCallEnded()
         {
-            Action[] callbacks;
+            Run(_callEndedCallbacks);
+        }
+
+        /// <summary>
+        /// The callbacks unregister themselves while they run, so they run from a copy.
+        /// </summary>
+        private void Run(List<Action> callbacks)
+        {
+            Action[] copy;
             lock (_lock)
             {
-                callbacks = _callEndedCallbacks.ToArray();
+                copy = callbacks.ToArray();
             }
-            foreach (Action callback in callbacks)
+            foreach (Action callback in copy)
             {
                 callback();
             }
