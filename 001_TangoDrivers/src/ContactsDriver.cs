@@ -35,8 +35,8 @@ namespace Tango.Drivers
     public class ContactsDriver : IContactsDriver
     {
         /// <summary>
-        /// Set while the all-contacts search runs on the pool thread, so a second request waits for
-        /// the buffered result instead of starting another search.
+        /// Set from when the all-contacts search is queued until it completes, so a second request
+        /// waits for the buffered result instead of starting another search.
         /// </summary>
         private volatile bool _isContactSearching = false;
         /// <summary>
@@ -212,7 +212,10 @@ namespace Tango.Drivers
                                 break;
                             }
 
-                            result = DecodeUserPhotoFromStream(contactIterator.Current.GetPicture());
+                            using (Stream picture = contactIterator.Current.GetPicture())
+                            {
+                                result = DecodeUserPhotoFromStream(picture);
+                            }
                             shouldReturnResult = true;
                         }
                     }
@@ -537,6 +540,7 @@ namespace Tango.Drivers
             // NOTE: Can not send SearchAsync directly, because Microsoft.Phone.UserData.Contacts 
             // may invokes window UI thread safe function "Dispatcher::BeginInvoke" internally. 
             // So need to put it in an background thread.
+            _isContactSearching = true;
             ThreadPool.QueueUserWorkItem(o =>
             {
                 try
@@ -544,7 +548,6 @@ namespace Tango.Drivers
                     // Can not call this function during an PhoneCallTask is running. Or you may get an InvalidOperationException
                     // because we use a thread pool, so we can not control the real time this call run. 
                     Logger.Trace("Call Microsoft.Phone.UserData.Contacts to get all contacts.");
-                    _isContactSearching = true;    
                     Contacts contacts = new Contacts();
                     contacts.SearchCompleted += OnGetAllContactsCompleted;
                     contacts.SearchAsync(string.Empty, FilterKind.None, null);
@@ -651,6 +654,13 @@ namespace Tango.Drivers
             // Reset first so the owner's entry is searched for again; the UserData setter only
             // fires on a non-null change.
             UserData = null;
+            if (_contactPhotoMap != null)
+            {
+                foreach (Stream oldPhotoStream in _contactPhotoMap.Values)
+                {
+                    oldPhotoStream.Dispose();
+                }
+            }
             _contactPhotoMap = new Dictionary<int, Stream>();
             _contactDisplayNameMap = new Dictionary<int, string>();
 
@@ -787,7 +797,8 @@ namespace Tango.Drivers
                         // Set contact account id, need a int value in string format for Tango.
                         contact.SetAccountid(rawAccountCount.ToString());
 
-                        var photoStream = rawPhone.GetPicture();
+                        // All entries of one native contact share its id, so its picture is opened once.
+                        var photoStream = (subId == 0) ? rawPhone.GetPicture() : null;
                         if (photoStream != null)
                         {
                             // The raw picture stream is stored undecoded. It is decoded only when
