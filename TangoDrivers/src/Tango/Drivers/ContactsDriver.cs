@@ -11,23 +11,11 @@ using ImageTools;
 using ImageTools.IO;
 using ImageTools.IO.Bmp;
 using ImageTools.IO.Gif;
-using ImageTools.IO.Gif;
 using ImageTools.IO.Png;
 using Tango.Toolbox;
 using Tango.Messages;
 using brilenix.xmpp;
-using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.InteropServices;
-using System.Windows;
-using Microsoft.Phone.UserData;
-using System.IO;
-using ImageTools;
-using ImageTools.IO;
-using ImageTools.IO.Bmp;
-using ImageTools.IO.Gif;
-using ImageTools.IO.Png;
 
 namespace Tango.Drivers
 {
@@ -131,7 +119,7 @@ namespace Tango.Drivers
                     + " last name = " + tangoContact.Lastname 
                     + " phone number is " + tangoContact.PhoneNumber.SubscriberNumber 
                     + " email is " + tangoContact.Email);
-                FilterKind filterKindToSearch = FilterKind.None; ;
+                FilterKind filterKindToSearch = FilterKind.None;
                 string queryKey = string.Empty;
                 if (!string.IsNullOrEmpty(tangoContact.PhoneNumber.SubscriberNumber))
                 {
@@ -842,7 +830,7 @@ namespace Tango.Drivers
             IsContactsLoaded = true;
             // Send tango Msg to cpp lib
             InviteContactMessage msg = new InviteContactMessage(0, contactsPayloadBuilder);
-            byte[] serializedData = ((ISendableMessage)msg).MsgByteString.ToByteArray();
+            byte[] serializedData = msg.MsgByteString.ToByteArray();
             if (saveToBuffer)
             {
                 // Written without _contactsBufferLock, unlike the readers.
