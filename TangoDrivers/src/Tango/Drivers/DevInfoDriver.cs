@@ -110,7 +110,7 @@ namespace Tango.Drivers
         {
             String deviceModel = DeviceStatus.DeviceManufacturer + " " + DeviceStatus.DeviceName;
             Logger.Trace("device model :" + deviceModel);
-            char[] deviceModelCharArray = deviceModel.ToString().ToCharArray();
+            char[] deviceModelCharArray = deviceModel.ToCharArray();
             size = Math.Min(buffsize - 1, deviceModelCharArray.Length);
             for (int i = 0; i < size; ++i)
             {
@@ -127,7 +127,7 @@ namespace Tango.Drivers
         {
             SubscriberNumber = subscriberNumber.ToString();
             
-            IsSubscriberNumInternational = (isSubscriberNumInternational == 0) ? false : true;
+            IsSubscriberNumInternational = isSubscriberNumInternational != 0;
             Logger.Trace("get SubscriberNumber: " + SubscriberNumber + ", IsInternational = " + IsSubscriberNumInternational);
         }
 
@@ -136,7 +136,7 @@ namespace Tango.Drivers
         {
             String locale = System.Globalization.CultureInfo.CurrentUICulture.TextInfo.CultureName;
             Logger.Trace("get Locale: " + locale);
-            char[] localeCharArray = locale.ToString().ToCharArray();
+            char[] localeCharArray = locale.ToCharArray();
             size = Math.Min(buffsize - 1, localeCharArray.Length);
             for (int i = 0; i < size; ++i)
             {
@@ -148,7 +148,7 @@ namespace Tango.Drivers
         {
             string productId = ApplicationProductId;
             Logger.Trace("get publish id: " + productId);
-            char[] charArray = productId.ToString().ToCharArray();
+            char[] charArray = productId.ToCharArray();
             size = Math.Min(buffsize - 1, charArray.Length);
             for (int i = 0; i < size; ++i)
             {
